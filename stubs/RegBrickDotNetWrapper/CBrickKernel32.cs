@@ -11,7 +11,7 @@ namespace RegBrickDotNetWrapper
         /// <summary>
         /// The rules last loaded, one a line of the rules file; null until a rules file was read.
         /// </summary>
-        internal static List<(string PartNumber, int Variant, int MaxTrial, bool Demo)> Rules;
+        internal static List<Rule> Rules;
 
         public CBrickKernel32(string name, string version)
         {
@@ -34,13 +34,13 @@ namespace RegBrickDotNetWrapper
             Rules = null;
             try
             {
-                var rules = new List<(string, int, int, bool)>();
+                var rules = new List<Rule>();
                 foreach (var line in File.ReadAllLines((string)Registry.GetValue(LicenseKey(name, version), "RulesManager", null)))
                 {
                     var fields = line.Split((char[])null, System.StringSplitOptions.RemoveEmptyEntries);
                     if (fields.Length == 4)
                     {
-                        rules.Add((fields[0], int.Parse(fields[1]), int.Parse(fields[2]), fields[3] == "1"));
+                        rules.Add(new Rule { PartNumber = fields[0], Variant = int.Parse(fields[1]), MaxTrial = int.Parse(fields[2]), Demo = fields[3] == "1" });
                     }
                 }
 
@@ -55,6 +55,14 @@ namespace RegBrickDotNetWrapper
         public bool IsInitialized()
         {
             return Rules != null;
+        }
+
+        internal class Rule
+        {
+            internal string PartNumber;
+            internal int Variant;
+            internal int MaxTrial;
+            internal bool Demo;
         }
     }
 }
