@@ -1,4 +1,6 @@
+using System;
 using System.ComponentModel;
+using System.Runtime.ExceptionServices;
 using System.Threading;
 
 namespace JaldeMex.Automation.SoMachineBasic.Registration.SeRegistration
@@ -9,12 +11,27 @@ namespace JaldeMex.Automation.SoMachineBasic.Registration.SeRegistration
 
         protected override void OnDoWork(DoWorkEventArgs e)
         {
-            // The thread is stored so another thread can abort it; it is only set while work is
-            // running.
-            _workerThread = Thread.CurrentThread;
+            ExceptionDispatchInfo error = null;
             try
             {
-                base.OnDoWork(e);
+                // The thread is stored so another thread can abort it; it is only set while work is
+                // running, inside this guarded block.
+                _workerThread = Thread.CurrentThread;
+                try
+                {
+                    base.OnDoWork(e);
+                }
+                catch (Exception exception) when (!(exception is ThreadAbortException))
+                {
+                    error = ExceptionDispatchInfo.Capture(exception);
+                }
+
+                // Abord takes the thread before it aborts it: when it is already taken, the abort
+                // is on its way and is awaited here, so it never lands outside this block.
+                if (Interlocked.Exchange(ref _workerThread, null) == null)
+                {
+                    Thread.Sleep(Timeout.Infinite);
+                }
             }
             catch (ThreadAbortException)
             {
@@ -23,14 +40,19 @@ namespace JaldeMex.Automation.SoMachineBasic.Registration.SeRegistration
                 // completion event, marked as cancelled.
                 Thread.ResetAbort();
             }
+
+            if (error != null)
+            {
+                error.Throw();
+            }
         }
 
         public void Abord()
         {
-            if (_workerThread != null)
+            Thread workerThread = Interlocked.Exchange(ref _workerThread, null);
+            if (workerThread != null)
             {
-                _workerThread.Abort();
-                _workerThread = null;
+                workerThread.Abort();
             }
         }
     }
