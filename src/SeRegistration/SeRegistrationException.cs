@@ -1,10 +1,12 @@
 using System;
+using System.Runtime.Serialization;
 
 namespace JaldeMex.Automation.SoMachineBasic.Registration.SERegistration
 {
     /// <summary>
-    /// Serializable lets the exception cross application domain boundaries; subclasses carry no
-    /// fields of their own.
+    /// Serializable, with the serialization constructor, lets the exception cross application
+    /// domain boundaries; subclasses carry no fields of their own, but each is marked and has the
+    /// constructor too, as neither is inherited.
     /// </summary>
     [Serializable]
     public class SeRegistrationException : Exception
@@ -23,6 +25,11 @@ namespace JaldeMex.Automation.SoMachineBasic.Registration.SERegistration
         {
         }
 
+        protected SeRegistrationException(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+        {
+        }
+
         public string ErrorMessage
         {
             // The message is returned as an invariant-culture string, so output does not depend on
@@ -34,6 +41,7 @@ namespace JaldeMex.Automation.SoMachineBasic.Registration.SERegistration
     /// <summary>
     /// Raised when a registration brick cannot be created.
     /// </summary>
+    [Serializable]
     public class CannotBeInstanciatedRegBrickException : SeRegistrationException
     {
         public CannotBeInstanciatedRegBrickException()
@@ -47,6 +55,11 @@ namespace JaldeMex.Automation.SoMachineBasic.Registration.SERegistration
 
         public CannotBeInstanciatedRegBrickException(string errorMessage, Exception innerException)
             : base(errorMessage, innerException)
+        {
+        }
+
+        protected CannotBeInstanciatedRegBrickException(SerializationInfo info, StreamingContext context)
+            : base(info, context)
         {
         }
     }
