@@ -908,12 +908,12 @@ namespace JaldeMex.Automation.SoMachineBasic.Registration.SeRegistration
             var usefullinfos = from key in keys
                                select (string)Registry.GetValue(path, key, null);
 
-            foreach(var curKey in usefullinfos)
+            foreach(var curPath in usefullinfos)
             {
-                if(string.IsNullOrEmpty(curKey))
+                if(string.IsNullOrEmpty(curPath))
                     return false;
 
-                if(!Directory.Exists(curKey) && !File.Exists(curKey))
+                if(!Directory.Exists(curPath) && !File.Exists(curPath))
                     return false;
             }
 
