@@ -32,9 +32,7 @@ namespace JaldeMex.Automation.SoMachineBasic.Registration.SERegistration
 
         public string ErrorMessage
         {
-            // The message is returned as an invariant-culture string, so output does not depend on
-            // the user's locale.
-            get { return Message.ToString(System.Globalization.CultureInfo.InvariantCulture); }
+            get { return Message; }
         }
     }
 
